@@ -4,11 +4,6 @@ using Solterix.SimplexGate.Clients.ControllerService;
 
 namespace GatewayService.Application;
 
-public interface IControllerClientFactory
-{
-    IControllerServiceClient CreateClient();
-}
-
 public class ControllerClientFactory : IControllerClientFactory
 {
     private readonly GatewayOptions _gatewayOptions;

@@ -14,108 +14,84 @@ internal static class ThisAssembly {
 /// The configuration (e.g. Debug or Release).
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string AssemblyConfiguration = "Release";
 
 /// <summary>
 /// The full four-integer version string.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string AssemblyFileVersion = "25.0.18.41424";
 
 /// <summary>
 /// The full four-integer version string.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string AssemblyInformationalVersion = "25.0.18+a1d086902b";
 
 /// <summary>
 /// The name of this assembly.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string AssemblyName = "Solterix.SimplexGate.WireGuard";
 
 /// <summary>
 /// The title of the product.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string AssemblyTitle = "Solterix.SimplexGate.WireGuard";
 
 /// <summary>
 /// The two-integer (<c>Major.Minor</c>) format of the full version string.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string AssemblyVersion = "25.0.0.0";
 
 /// <summary>
 /// The Git commit ID that built this assembly.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string GitCommitId = "a1d086902bd81e9d1ca115c69553f7a728bfb9d0";
 
 /// <summary>
 /// A value indicating whether this build is a release build that only includes the labels in PublicRelease.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const bool IsPublicRelease = true;
 
 /// <summary>
 /// A value indicating whether this build includes prerelease labels.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const bool IsPrerelease = false;
 
 /// <summary>
 /// The author date of the commit that built this assembly.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal static readonly global::System.DateTime GitCommitAuthorDate = new DateTime(638744447080000000L, DateTimeKind.Utc);
 
 /// <summary>
 /// The date of the commit that built this assembly.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal static readonly global::System.DateTime GitCommitDate = new DateTime(638744447080000000L, DateTimeKind.Utc);
 
 /// <summary>
 /// The default namespace.
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCode("Nerdbank.GitVersioning.Tasks", "3.7.112.47971")]
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
 [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]// Regular instance fields/properties are not displayed well either, but at least expansion works and they all show together.
 internal const string RootNamespace = "Solterix.SimplexGate.WireGuard";
 
 }

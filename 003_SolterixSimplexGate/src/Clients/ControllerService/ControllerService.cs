@@ -79,3 +79,98 @@ public class WebServiceConfiguration
         set { _additionalProperties = value; }
     }
 }
+
+public class GatewayConfig
+{
+    [JsonPropertyName("vpnConfig")]
+    public VpnConfig VpnConfig { get; set; }
+}
+
+public class GatewayHandshakeRequest
+{
+    [JsonPropertyName("version")]
+    public string Version { get; set; }
+
+    [JsonPropertyName("operatingSystem")]
+    public string OperatingSystem { get; set; }
+
+    [JsonPropertyName("traefikHttpPort")]
+    public int TraefikHttpPort { get; set; }
+
+    [JsonPropertyName("traefikHttpsPort")]
+    public int TraefikHttpsPort { get; set; }
+
+    [JsonPropertyName("traefikApiPort")]
+    public int TraefikApiPort { get; set; }
+
+    [JsonPropertyName("serviceApiPort")]
+    public int ServiceApiPort { get; set; }
+}
+
+public class UserDetails
+{
+    [JsonPropertyName("organizations")]
+    public System.Collections.Generic.ICollection<Organization> Organizations { get; set; } = new System.Collections.ObjectModel.Collection<Organization>();
+}
+
+public class Organization
+{
+    [JsonPropertyName("id")]
+    public string Id { get; set; }
+
+    [JsonPropertyName("company")]
+    public string Company { get; set; }
+
+    [JsonPropertyName("zip")]
+    public string Zip { get; set; }
+
+    [JsonPropertyName("city")]
+    public string City { get; set; }
+}
+
+public class GatewayReference
+{
+    [JsonPropertyName("name")]
+    public string Name { get; set; }
+
+    [JsonPropertyName("commonName")]
+    public string CommonName { get; set; }
+}
+
+public class SetupGatewayResponse
+{
+    [JsonPropertyName("apiKey")]
+    public string ApiKey { get; set; }
+}
+
+public class GatewayInfo
+{
+    [JsonPropertyName("name")]
+    public string Name { get; set; }
+
+    [JsonPropertyName("commonName")]
+    public string CommonName { get; set; }
+}
+
+public class UpdateInfo
+{
+    [JsonPropertyName("updateAvailable")]
+    public bool UpdateAvailable { get; set; }
+
+    [JsonPropertyName("latestVersion")]
+    public string LatestVersion { get; set; }
+}
+
+public class User { }
+
+public class AuthenticationStatus { }
+
+public class CertificateBundle { }
+
+public class DataProtectionKey { }
+
+public class FrontendConfig { }
+
+public class AcmeChallenge { }
+
+public class WebServiceCustomCertificate { }
