@@ -15,11 +15,15 @@ namespace Solterix.SimplexGate.Clients.ControllerService;
 /// </summary>
 public class ControllerServiceClient : IControllerServiceClient
 {
-    private readonly HttpClient _httpClient;
+    private readonly string _controllerUrl;
+    private readonly HttpClient _httpClient = new();
 
+    /// <summary>
+    /// The url is only read when a call is made, so an empty or malformed url fails that call.
+    /// </summary>
     private ControllerServiceClient(string controllerUrl, AuthenticationHeaderValue? authorization, TimeSpan? timeout)
     {
-        _httpClient = new HttpClient { BaseAddress = new Uri(controllerUrl.TrimEnd('/') + "/") };
+        _controllerUrl = controllerUrl.TrimEnd('/');
         _httpClient.DefaultRequestHeaders.Authorization = authorization;
         if (timeout.HasValue)
             _httpClient.Timeout = timeout.Value;
@@ -108,7 +112,7 @@ public class ControllerServiceClient : IControllerServiceClient
     /// </summary>
     private async Task<T> SendAsync<T>(HttpMethod method, string route, object? body, CancellationToken cancellationToken)
     {
-        using var request = new HttpRequestMessage(method, route);
+        using var request = new HttpRequestMessage(method, $"{_controllerUrl}/{route}");
         if (body != null)
             request.Content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
 
