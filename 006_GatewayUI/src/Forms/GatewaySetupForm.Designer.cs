@@ -297,6 +297,7 @@ namespace GatewayUI.Forms
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(528, 286);
+            this.Font = new System.Drawing.Font("Segoe UI", 9F);
             this.Controls.Add(this.loginPanel);
             this.Controls.Add(this.organizationPanel);
             this.Controls.Add(this.gatewayPanel);

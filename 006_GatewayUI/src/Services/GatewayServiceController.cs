@@ -2,21 +2,6 @@ using System.ServiceProcess;
 
 namespace GatewayUI.Services;
 
-/// <summary>
-/// Names other than NotInstalled must match ServiceControllerStatus names, since status is
-/// converted by name.
-/// </summary>
-enum ServiceStatus
-{
-    NotInstalled,
-    Stopped,
-    StartPending,
-    StopPending,
-    Running,
-    PausePending,
-    Paused
-}
-
 class GatewayServiceController
 {
     const string ServiceName = "SOLTERIX SimplexGate Gateway";

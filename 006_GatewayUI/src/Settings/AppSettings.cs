@@ -8,7 +8,7 @@ internal class AppSettings
     /// <summary>
     /// Relative path, resolved against the current directory that Program.Main sets first.
     /// </summary>
-    public const string SettingsFile = "cfg\\settings.json";
+    public const string SettingsFile = "cfg/settings.json";
 
     public static AppSettings Current { get; private set; } = new AppSettings();
 

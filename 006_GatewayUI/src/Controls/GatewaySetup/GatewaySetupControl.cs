@@ -355,6 +355,7 @@ namespace GatewayUI.Controls.GatewaySetup
             // 
             AutoScaleDimensions = new SizeF(7F, 15F);
             AutoScaleMode = AutoScaleMode.Font;
+            Font = new Font("Segoe UI", 9F);
             Controls.Add(registrationCompletedPanel);
             Controls.Add(registrationRequiredPanel);
             Name = "GatewaySetupControl";

@@ -323,6 +323,7 @@ partial class SettingsControl
         // 
         AutoScaleDimensions = new SizeF(7F, 15F);
         AutoScaleMode = AutoScaleMode.Font;
+        Font = new Font("Segoe UI", 9F);
         Controls.Add(tabControl);
         Name = "SettingsControl";
         Size = new Size(698, 307);
