@@ -82,7 +82,7 @@ app.MapGet("/api/organizations/{organizationId}/gateways", (HttpRequest request,
     if (user is null)
         return Results.Unauthorized();
     if (!DataFile.IsMember(user, organizationId))
-        return Results.Forbid();
+        return Results.StatusCode(StatusCodes.Status403Forbidden);
     return Results.Json(root["gateways"]!.AsArray()
         .Where(gateway => (string?)gateway!["organizationId"] == organizationId)
         .Select(gateway => new GatewayReference { Name = (string)gateway!["name"]!, CommonName = (string)gateway["commonName"]! }));
