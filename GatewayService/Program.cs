@@ -2,6 +2,10 @@ using GatewayService.Application;
 using GatewayService.Infrastructure;
 using Serilog;
 
+// The service control manager starts a service in the system folder; the relative paths of the
+// settings (Traefik, WireGuard) resolve against the install folder, as the content root does.
+Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+
 var builder = WebApplication.CreateBuilder(args);
 
 // The UI keeps the gateway's settings in cfg/settings.json of the same install folder.
