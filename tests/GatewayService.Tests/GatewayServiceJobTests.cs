@@ -1,16 +1,84 @@
+using System.Threading.Channels;
+using FrontendService.Contracts.Grpc.V1;
 using GatewayService.Application;
 using GatewayService.Application.Configuration;
 using GatewayService.Application.Traefik;
 using GatewayService.Application.WebServices.Services;
 using GatewayService.Application.WireGuard.Services;
 using GatewayService.Domain.WebServices;
+using Grpc.Core;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using Solterix.SimplexGate.WireGuard.Interfaces;
 using Solterix.SimplexGate.Clients.ControllerService;
+using Empty = Google.Protobuf.WellKnownTypes.Empty;
 
 namespace GatewayService.Tests;
 
+[Collection(StandIns.Collection)]
 public class GatewayServiceJobTests
 {
+    /// <summary>
+    /// The test's frontend: sends what the test queues and keeps each answer.
+    /// </summary>
+    public class TestFrontend : GatewayControlService.GatewayControlServiceBase
+    {
+        public static readonly Channel<ControlRequest> Requests = Channel.CreateUnbounded<ControlRequest>();
+        public static readonly List<ControlResponse.MessageOneofCase> Answers = [];
+
+        public override async Task ControlMessage(IAsyncStreamReader<ControlResponse> requestStream,
+            IServerStreamWriter<ControlRequest> responseStream, ServerCallContext context)
+        {
+            await foreach (var request in Requests.Reader.ReadAllAsync(context.CancellationToken))
+            {
+                await responseStream.WriteAsync(request);
+                await requestStream.MoveNext();
+                lock (Answers)
+                    Answers.Add(requestStream.Current.MessageCase);
+            }
+        }
+    }
+
+    [Fact]
+    public async Task TheServiceRunsTraefikBringsTheTunnelUpHoldsTheLinkAndStopsTraefikAndTheTunnel()
+    {
+        await using var controller = await TestController.StartAsync();
+        controller.TraefikYaml = "http:\n  routers: {}\n";
+        controller.WebServices = [Service(1, "intranet"), Service(2, "wiki")];
+        await using var frontend = await TestWebServer.StartAsync(app => app.MapGrpcService<TestFrontend>(), services => services.AddGrpc(), frontend: true);
+        await using var host = await GatewayTestHost.StartAsync(controller.Url, backgroundServices: true);
+        var interfaces = host.Services.GetRequiredService<IWireGuardInterfacesManager>();
+        var file = (string name) => Path.Combine(host.TraefikConfigPath, $"{name}.yaml");
+
+        await TestFrontend.Requests.Writer.WriteAsync(new ControlRequest { Keepalive = new Empty() });
+        await Poll.Until(() => TestFrontend.Answers.Count == 1);
+
+        Assert.Contains(host.Logs.Messages, message => message.StartsWith("[Traefik] Traefik stand-in started with: --api.basePath=/_sxgate/GW-TEST/traefik "));
+        Assert.Equal(controller.TraefikYaml, await File.ReadAllTextAsync(file("config")));
+        Assert.Contains("Address = fd00:5::2/64", await File.ReadAllTextAsync(host.WireGuardConfigFile));
+        Assert.True(await interfaces.InterfaceExists(host.WireGuardConfigFile));
+        Assert.True(host.Services.GetRequiredService<ApplicationState>().IsConnected);
+        Assert.Equal("wiki-yaml", await File.ReadAllTextAsync(file("wiki")));
+        Assert.True(File.Exists(file("intranet")));
+
+        controller.WebServices = [Service(2, "wiki")];
+        await TestFrontend.Requests.Writer.WriteAsync(new ControlRequest { WebServiceDeletedRequest = new WebServiceIdentifier { WebServiceId = 1 } });
+        await Poll.Until(() => TestFrontend.Answers.Count == 2);
+
+        Assert.Equal([ControlResponse.MessageOneofCase.KeepaliveResponse, ControlResponse.MessageOneofCase.WebServiceDeletedResponse], TestFrontend.Answers);
+        Assert.False(File.Exists(file("intranet")));
+        Assert.True(File.Exists(file("wiki")));
+
+        var traefik = host.Logs.Messages.Single(message => message.StartsWith("Traefik proxy service started with pid: ")).Split(": ")[1];
+        await host.App.StopAsync();
+
+        Assert.False(await interfaces.InterfaceExists(host.WireGuardConfigFile));
+        Assert.False(Directory.Exists($"/proc/{traefik}"));
+    }
+
+    private static WebServiceConfiguration Service(long id, string name)
+        => new() { WebServiceId = id, WebServiceName = name, TraefikYaml = $"{name}-yaml" };
+
     [Fact]
     public async Task WithoutApiKeyTheServiceReportsIncompleteConfigurationAndFetchesNothing()
     {

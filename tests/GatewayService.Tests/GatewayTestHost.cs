@@ -59,8 +59,8 @@ public sealed class TestController : IAsyncDisposable
 
 /// <summary>
 /// The gateway service's classes joined as its Program joins them (AddApplication and AddInfrastructure
-/// on a web host), with the settings in a folder of its own. The background services run only where a
-/// test asks for them; Traefik's never does.
+/// on a web host), with the settings in a folder of its own and the stand-ins of stubs/bin. The background
+/// services run only where a test asks for them.
 /// </summary>
 public sealed class GatewayTestHost : IAsyncDisposable
 {
@@ -85,14 +85,15 @@ public sealed class GatewayTestHost : IAsyncDisposable
             ["Traefik:HttpPort"] = "5080",
             ["Traefik:HttpsPort"] = "5443",
             ["Traefik:ApiPort"] = "5900",
+            ["Traefik:Executable"] = Path.Combine(StandIns.Bin, "traefik"),
             ["Traefik:ConfigPath"] = host.TraefikConfigPath,
             ["WireGuard:ConfigFile"] = host.WireGuardConfigFile,
         });
         builder.Logging.ClearProviders().AddProvider(host.Logs).SetMinimumLevel(LogLevel.Debug);
         builder.Services.AddApplication(builder.Configuration).AddInfrastructure(builder.Configuration);
-        foreach (var descriptor in builder.Services.Where(descriptor => descriptor.ImplementationType == typeof(TraefikBackgroundService)
-            || (!backgroundServices && descriptor.ImplementationType == typeof(ApplicationBackgroundService))).ToList())
-            builder.Services.Remove(descriptor);
+        if (!backgroundServices)
+            foreach (var type in new[] { typeof(ApplicationBackgroundService), typeof(TraefikBackgroundService) })
+                builder.Services.Remove(builder.Services.Single(descriptor => descriptor.ImplementationType == type));
         host.App = builder.Build();
         await host.App.StartAsync();
         return host;
@@ -131,15 +132,21 @@ public sealed class LogCollector : ILoggerProvider
 
 /// <summary>
 /// Puts the WireGuard stand-ins of stubs/bin first on PATH, with their state in a folder of the test run.
+/// The tests that bring wg0 up share that state, so they run one after another in this collection.
 /// </summary>
 public static class StandIns
 {
+    public const string Collection = "WireGuard stand-in state";
+
+    public static string Bin { get; }
+
     static StandIns()
     {
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Gateway.slnx")))
             root = Path.GetDirectoryName(root)!;
-        Environment.SetEnvironmentVariable("PATH", $"{Path.Combine(root, "stubs", "bin")}:{Environment.GetEnvironmentVariable("PATH")}");
+        Bin = Path.Combine(root, "stubs", "bin");
+        Environment.SetEnvironmentVariable("PATH", $"{Bin}:{Environment.GetEnvironmentVariable("PATH")}");
         Environment.SetEnvironmentVariable("WG_STANDIN_STATE", Directory.CreateTempSubdirectory().FullName);
     }
 

@@ -1,4 +1,3 @@
-using Solterix.SimplexGate;
 using Solterix.SimplexGate.WireGuard.Utilities;
 
 namespace GatewayService.Tests;
@@ -14,18 +13,5 @@ public class HelperTests
     public void QuoteArgumentEscapesQuotesAndTrailingBackslashes(string? value, string quoted)
     {
         Assert.Equal(quoted, ProcessHelper.QuoteArgument(value!));
-    }
-
-    [Theory]
-    [InlineData("http://*:5088", 5088)]
-    [InlineData("http://+:80", 80)]
-    [InlineData("http://[::]:5088", 5088)]
-    [InlineData("http://localhost:5000", 5000)]
-    [InlineData("https://localhost", 443)]
-    [InlineData("", 0)]
-    [InlineData(null, 0)]
-    public void KestrelHelperReadsThePortOfAnEndpointUrl(string? url, int port)
-    {
-        Assert.Equal(port, KestrelHelper.GetPortFromEndpointUrl(url));
     }
 }

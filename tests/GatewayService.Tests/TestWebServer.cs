@@ -1,3 +1,6 @@
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -8,7 +11,8 @@ using Microsoft.Extensions.DependencyInjection;
 namespace GatewayService.Tests;
 
 /// <summary>
-/// A Kestrel server on 127.0.0.1 with a free port, set up by the test; http2 serves gRPC without TLS.
+/// A Kestrel server set up by the test: on 127.0.0.1 with a free port, or, as the frontend, gRPC over TLS
+/// (a self-signed certificate) on https://[::1]:8443, where the gateway looks for it.
 /// </summary>
 public sealed class TestWebServer : IAsyncDisposable
 {
@@ -22,12 +26,19 @@ public sealed class TestWebServer : IAsyncDisposable
         Url = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First();
     }
 
-    public static async Task<TestWebServer> StartAsync(Action<WebApplication> map, Action<IServiceCollection>? services = null, bool http2 = false)
+    public static async Task<TestWebServer> StartAsync(Action<WebApplication> map, Action<IServiceCollection>? services = null, bool frontend = false)
     {
         var builder = WebApplication.CreateSlimBuilder();
-        builder.WebHost.UseUrls("http://127.0.0.1:0");
-        if (http2)
-            builder.WebHost.ConfigureKestrel(kestrel => kestrel.ConfigureEndpointDefaults(listen => listen.Protocols = HttpProtocols.Http2));
+        if (frontend)
+            builder.WebHost.ConfigureKestrel(kestrel => kestrel.Listen(IPAddress.IPv6Loopback, 8443, listen =>
+            {
+                listen.Protocols = HttpProtocols.Http2;
+                using var key = ECDsa.Create();
+                listen.UseHttps(new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256)
+                    .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1)));
+            }));
+        else
+            builder.WebHost.UseUrls("http://127.0.0.1:0");
         services?.Invoke(builder.Services);
         var app = builder.Build();
         map(app);

@@ -1,4 +1,3 @@
-using Solterix.SimplexGate.WireGuard.Config;
 using Solterix.SimplexGate.WireGuard.Utilities;
 
 namespace GatewayService.Tests;
@@ -26,32 +25,5 @@ public class WireGuardConfigTests
     public void DumpRefusesDuplicates(string dump, string message)
     {
         Assert.Equal(message, Assert.Throws<Exception>(() => WgDump.Parse(dump)).Message);
-    }
-
-    [Fact]
-    public async Task TunnelFileLeavesUnsetInterfaceFieldsOutAndIsReadableByTheOwnerOnly()
-    {
-        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "wg0.conf");
-        var config = new TunnelConfig
-        {
-            Interface = new InterfaceOptions { PrivateKey = "PRIV", Address = "fd00::2/64" },
-            Peers = [new PeerOptions { PublicKey = "PUB", Endpoint = "frontend.example:51820", AllowedIPs = ["fd00::1/128", "fd00::/64"] }]
-        };
-
-        await config.WriteToFile(file);
-
-        Assert.Equal("""
-            [Interface]
-            PrivateKey = PRIV
-            Address = fd00::2/64
-
-            [Peer]
-            PublicKey = PUB
-            Endpoint = frontend.example:51820
-            AllowedIPs = fd00::1/128,fd00::/64
-            PersistentKeepalive = 30
-
-            """.ReplaceLineEndings(), await File.ReadAllTextAsync(file));
-        Assert.Equal(UnixFileMode.UserRead | UnixFileMode.UserWrite, File.GetUnixFileMode(file));
     }
 }

@@ -8,6 +8,7 @@ using Solterix.SimplexGate.WireGuard.Utilities;
 
 namespace GatewayService.Tests;
 
+[Collection(StandIns.Collection)]
 public class WireGuardStandInTests
 {
     public WireGuardStandInTests() => StandIns.Use();
