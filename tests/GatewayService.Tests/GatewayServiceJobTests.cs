@@ -9,8 +9,8 @@ using GatewayService.Domain.WebServices;
 using Grpc.Core;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using Solterix.SimplexGate.WireGuard.Interfaces;
 using Solterix.SimplexGate.Clients.ControllerService;
+using Solterix.SimplexGate.WireGuard.Interfaces;
 using Empty = Google.Protobuf.WellKnownTypes.Empty;
 
 namespace GatewayService.Tests;
