@@ -7,7 +7,6 @@
 using System.Collections.Concurrent;
 using System.Net;
 using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -25,9 +24,7 @@ builder.WebHost.ConfigureKestrel(kestrel =>
     kestrel.Listen(IPAddress.IPv6Loopback, 8443, listen =>
     {
         listen.Protocols = HttpProtocols.Http2;
-        using var key = ECDsa.Create();
-        listen.UseHttps(new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256)
-            .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1)));
+        listen.UseHttps(FrontendCertificate.Create("CN=SimplexGate stand-in frontend"));
     });
 });
 builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning).AddFilter("Grpc", LogLevel.Warning);

@@ -76,6 +76,26 @@ public class GatewayServiceJobTests
         Assert.False(Directory.Exists($"/proc/{traefik}"));
     }
 
+    [Fact]
+    public async Task TheLinkIsNotMadeToAFrontendWhoseCertificateIsNotTrusted()
+    {
+        await using var controller = await TestController.StartAsync();
+        var calls = 0;
+        await using var frontend = await TestWebServer.StartAsync(app =>
+        {
+            app.Use((context, next) => { Interlocked.Increment(ref calls); return next(context); });
+            app.MapGrpcService<TestFrontend>();
+        }, services => services.AddGrpc(), frontend: true, trusted: false);
+        await using var host = await GatewayTestHost.StartAsync(controller.Url, backgroundServices: true);
+        var state = host.Services.GetRequiredService<ApplicationState>();
+
+        await Poll.Until(() => state.LastConnectionError != null);
+
+        Assert.StartsWith("Connection status: [Internal]. The SSL connection could not be established", state.LastConnectionError?.Message);
+        Assert.False(state.IsConnected);
+        Assert.Equal(0, calls);
+    }
+
     private static WebServiceConfiguration Service(long id, string name)
         => new() { WebServiceId = id, WebServiceName = name, TraefikYaml = $"{name}-yaml" };
 

@@ -1,6 +1,4 @@
 using System.Net;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -12,7 +10,8 @@ namespace GatewayService.Tests;
 
 /// <summary>
 /// A Kestrel server set up by the test: on 127.0.0.1 with a free port, or, as the frontend, gRPC over TLS
-/// (a self-signed certificate) on https://[::1]:8443, where the gateway looks for it.
+/// on https://[::1]:8443, where the gateway looks for it, with a self-signed certificate for ::1 that is put into the
+/// user's trusted roots unless the test asks for an untrusted one.
 /// </summary>
 public sealed class TestWebServer : IAsyncDisposable
 {
@@ -26,16 +25,14 @@ public sealed class TestWebServer : IAsyncDisposable
         Url = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()!.Addresses.First();
     }
 
-    public static async Task<TestWebServer> StartAsync(Action<WebApplication> map, Action<IServiceCollection>? services = null, bool frontend = false)
+    public static async Task<TestWebServer> StartAsync(Action<WebApplication> map, Action<IServiceCollection>? services = null, bool frontend = false, bool trusted = true)
     {
         var builder = WebApplication.CreateSlimBuilder();
         if (frontend)
             builder.WebHost.ConfigureKestrel(kestrel => kestrel.Listen(IPAddress.IPv6Loopback, 8443, listen =>
             {
                 listen.Protocols = HttpProtocols.Http2;
-                using var key = ECDsa.Create();
-                listen.UseHttps(new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256)
-                    .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1)));
+                listen.UseHttps(FrontendCertificate.Create("CN=Test frontend", trusted));
             }));
         else
             builder.WebHost.UseUrls("http://127.0.0.1:0");

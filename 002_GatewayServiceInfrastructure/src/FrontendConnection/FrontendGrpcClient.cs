@@ -87,7 +87,7 @@ internal class FrontendGrpcClient : IFrontendConnectionService
     {
         string configFileName = _vpnOptions.ConfigFile;
 
-        bool configUpdated = await _wireGuardSetupService.UpdateWireGuardConfig(default);
+        bool configUpdated = await _wireGuardSetupService.UpdateWireGuardConfig(cancellationToken);
 
         bool wgInterfaceExists = await _wireGuardInterfacesManager.InterfaceExists(configFileName);
 

@@ -79,7 +79,7 @@ public class GatewayControlServiceClientFactory : IGatewayControlServiceClientFa
             EnableMultipleHttp2Connections = false,
             SslOptions =
             {
-                RemoteCertificateValidationCallback = (_, _, _, _) => true
+                RemoteCertificateValidationCallback = (_, _, _, errors) => errors == SslPolicyErrors.None
             }
         };
     }
