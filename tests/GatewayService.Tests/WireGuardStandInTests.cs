@@ -14,7 +14,7 @@ public class WireGuardStandInTests
     public WireGuardStandInTests() => StandIns.Use();
 
     [Fact]
-    public async Task APeerAndItsRouteAreAddedToTheUpInterfaceAndRemovedAgain()
+    public async Task APeerAndItsRouteAreAddedToTheUpInterfaceAndRemovedAgainAndAFailedStepLeavesThePeerWhereItWas()
     {
         var services = new ServiceCollection().AddLogging().UseWireGuard().BuildServiceProvider();
         var interfaces = services.GetRequiredService<IWireGuardInterfacesManager>();
@@ -23,6 +23,7 @@ public class WireGuardStandInTests
         await new TunnelConfig { Interface = { PrivateKey = WgUtility.GeneratePrivateKey(), Address = "fd00:5::1/64" } }.WriteToFile(file);
         var peer = new WireGuardPeer { PublicKey = WgUtility.GetPublicKey(WgUtility.GeneratePrivateKey()), Address = "fd00:5::9/128" };
 
+        await Assert.ThrowsAsync<Exception>(() => peers.AddPeer(peer));
         await interfaces.InterfaceUp(file);
         try
         {
@@ -34,13 +35,14 @@ public class WireGuardStandInTests
             Assert.True(await peers.RemovePeer(peer));
             Assert.Empty(WgDump.Parse((await WgUtility.Dump()).StandardOutput)["wg0"].Peers);
             Assert.True(await peers.AddPeer(peer));
-            Assert.True(await peers.RemovePeer(peer));
         }
         finally
         {
             await interfaces.InterfaceDown(file);
         }
 
+        await Assert.ThrowsAsync<Exception>(() => peers.RemovePeer(peer));
+        Assert.Equal([peer], peers.GetPeers());
         Assert.False(await interfaces.InterfaceExists(file));
         await Assert.ThrowsAsync<Exception>(() => interfaces.InterfaceDown(file));
     }

@@ -46,7 +46,7 @@ namespace Solterix.SimplexGate.WireGuard.Config
                 sb.AppendLine($"PublicKey = {peer.PublicKey}");
                 sb.AppendLine($"Endpoint = {peer.Endpoint}");
                 sb.AppendLine($"AllowedIPs = {string.Join(',', peer.AllowedIPs)}");
-                sb.AppendLine("PersistentKeepalive = 30");
+                sb.AppendLine($"PersistentKeepalive = {peer.PersistentKeepalive}");
             }
                 
             // Replaces any existing file.

@@ -93,6 +93,8 @@ internal class WireGuardInterfacesManagerWindows : IWireGuardInterfacesManager
             {
                 return controller;
             }
+
+            controller.Dispose();
         }
 
         return null;
@@ -103,7 +105,7 @@ internal class WireGuardInterfacesManagerWindows : IWireGuardInterfacesManager
     /// </summary>
     private bool IsTunnelServiceInstalled(string configFileName)
     {
-        var serviceController = GetTunnelServiceController(configFileName);
+        using var serviceController = GetTunnelServiceController(configFileName);
         if (serviceController is not null)
         {
             _logger.LogDebug("WireGuard tunnel is installed");
@@ -127,7 +129,7 @@ internal class WireGuardInterfacesManagerWindows : IWireGuardInterfacesManager
             throw new InvalidOperationException("IsTunnelServiceInstalled is only supported on windos");
         }
         
-        var serviceController = GetTunnelServiceController(configFileName);
+        using var serviceController = GetTunnelServiceController(configFileName);
         if (serviceController is null)
         {
             throw new Exception("WireGuard tunnel service is not installed");

@@ -34,15 +34,23 @@ internal class WireGuardPeersManagerLinux : IWireGuardPeersManager
 
     /// <summary>
     /// A public key that is already present returns false without running any command. The peer
-    /// joins wg0 before its route is added. A failing step throws, and the steps after it don't
-    /// run.
+    /// joins wg0 before its route is added. A failing step throws, the steps after it don't run,
+    /// and the peer leaves the map again, so a retry runs them again.
     /// </summary>
     public async Task<bool> AddPeer(WireGuardPeer peer)
     {
         if (_peers.TryAdd(peer.PublicKey, peer))
         {
-            await AddWgPeer(peer);
-            await AddIpRoute(peer);
+            try
+            {
+                await AddWgPeer(peer);
+                await AddIpRoute(peer);
+            }
+            catch
+            {
+                _peers.Remove(peer.PublicKey);
+                throw;
+            }
             return true;
         }
 
@@ -51,14 +59,22 @@ internal class WireGuardPeersManagerLinux : IWireGuardPeersManager
 
     /// <summary>
     /// Reverses AddPeer: the route is deleted first, then the wg peer. An unknown key returns
-    /// false.
+    /// false. A failing step throws and leaves the peer in the map.
     /// </summary>
     public async Task<bool> RemovePeer(WireGuardPeer peer)
     {
         if (_peers.Remove(peer.PublicKey))
         {
-            await DeleteIpRoute(peer);
-            await RemoveWgPeer(peer);
+            try
+            {
+                await DeleteIpRoute(peer);
+                await RemoveWgPeer(peer);
+            }
+            catch
+            {
+                _peers[peer.PublicKey] = peer;
+                throw;
+            }
             return true;
         }
 

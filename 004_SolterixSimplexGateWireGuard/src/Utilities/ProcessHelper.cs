@@ -19,7 +19,8 @@ internal class ProcessHelper
         
     /// <summary>
     /// Writes any input to stdin and waits for exit. With a non-zero timeout the wait is cancelled
-    /// when it expires, so WaitForExitAsync throws instead of returning a result.
+    /// when it expires: the process is killed, and WaitForExitAsync throws instead of returning a
+    /// result.
     /// </summary>
     public static async Task<ProcessResult> ExecuteAsync(string command, string arguments, string? input, TimeSpan timeout)
     {
@@ -37,7 +38,7 @@ internal class ProcessHelper
             RedirectStandardInput = input != null
         };
             
-        var process = new Process
+        using var process = new Process
         {
             StartInfo = startInfo
         };
@@ -79,9 +80,17 @@ internal class ProcessHelper
 
         if (timeout != TimeSpan.Zero)
         {
-            var cts = new CancellationTokenSource();
+            using var cts = new CancellationTokenSource();
             cts.CancelAfter(timeout);
-            await process.WaitForExitAsync(cts.Token);
+            try
+            {
+                await process.WaitForExitAsync(cts.Token);
+            }
+            catch (OperationCanceledException)
+            {
+                process.Kill(true);
+                throw;
+            }
         }
         else
         {
@@ -117,7 +126,7 @@ internal class ProcessHelper
             RedirectStandardInput = input != null
         };
             
-        var process = new Process
+        using var process = new Process
         {
             StartInfo = startInfo
         };
