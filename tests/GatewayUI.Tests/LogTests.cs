@@ -14,7 +14,7 @@ public class LogTests : InFolder
     }
 
     [Fact]
-    public void TailGivesTheLastLinesThenTheAppendedOnes()
+    public void TailGivesTheLastLinesThenTheAppendedOnesOnceTheyAreComplete()
     {
         File.WriteAllText("some.log", "one\ntwo\nthree\nfour\n");
         var lines = new List<string>();
@@ -25,10 +25,14 @@ public class LogTests : InFolder
         Assert.Equal(["three", "four"], lines);
 
         File.AppendAllText("some.log", "five\r\nsix\n");
+        Until(() => lines.Count >= 4);
+        File.AppendAllText("some.log", "sev");
+        Thread.Sleep(300);
+        File.AppendAllText("some.log", "en\n");
         Until(() => lines.Count >= 5);
         tail.Stop();
 
-        Assert.Equal(["three", "four", "five", "six", ""], lines);
+        Assert.Equal(["three", "four", "five", "six", "seven"], lines);
     }
 
     [Fact]

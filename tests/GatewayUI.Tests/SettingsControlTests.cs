@@ -39,4 +39,39 @@ public class SettingsControlTests : InFolder
             (AppSettings.Current.Traefik.HttpPort, AppSettings.Current.Traefik.HttpsPort, AppSettings.Current.Traefik.LogLevel,
                 AppSettings.Current.Traefik.AccessLog, AppSettings.Current.Kestrel.Endpoints["Http"].Url));
     }
+
+    [Fact]
+    public void AWireguardInstallThatFailsIsReportedAsAnError()
+    {
+        var bin = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "bin"));
+        Environment.SetEnvironmentVariable("PATH", $"{bin}:{Environment.GetEnvironmentVariable("PATH")}");
+        // Without it the msiexec stand-in fails.
+        Environment.SetEnvironmentVariable("ProgramFiles", null);
+        Directory.CreateDirectory("cfg");
+        using var form = new Form();
+        var control = new SettingsControl();
+        form.Controls.Add(control);
+        form.Show();
+        Find<TabControl>(control, "tabControl").SelectedTab = Find<TabPage>(control, "tabPageWireguard");
+        var titles = new List<string>();
+        using var answer = new System.Windows.Forms.Timer { Interval = 100 };
+        answer.Tick += (_, _) =>
+        {
+            foreach (var dialog in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
+            {
+                titles.Add(dialog.Text);
+                dialog.DialogResult = DialogResult.Yes;
+            }
+        };
+        answer.Start();
+
+        Find<Button>(control, "buttonInstallWireguard").PerformClick();
+        for (var i = 0; i < 100 && titles.Count < 2; i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(50);
+        }
+
+        Assert.Equal(["Confirm", "Error"], titles);
+    }
 }

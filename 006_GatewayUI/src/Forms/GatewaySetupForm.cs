@@ -41,7 +41,7 @@ public partial class GatewaySetupForm: Form
     }
 
     private string Username => textBoxUsername.Text.Trim();
-    private string Password => textBoxPassword.Text.Trim();
+    private string Password => textBoxPassword.Text;
 
     /// <summary>
     /// Gets or sets the common name

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -67,7 +68,14 @@ public class Tail
     {
         while (!cancellationToken.IsCancellationRequested)
         {
-            await CheckForChanges(cancellationToken);
+            try
+            {
+                await CheckForChanges(cancellationToken);
+            }
+            catch (IOException)
+            {
+                // For example the file was deleted after the exists check: tried again next poll.
+            }
             await Task.Delay(PollInterval, cancellationToken);
         }
     }
@@ -97,15 +105,17 @@ public class Tail
             iStream.Position = _prevLen;
             using var sr = new StreamReader(iStream);
             var str = await sr.ReadToEndAsync(cancellationToken);
-            // A trailing '\n' leaves an empty last element, which is raised as an empty line.
-            // TrimEnd removes a '\r'.
+            // The last element follows the last '\n': empty, or a line the writer has not finished,
+            // which is left for the next poll. TrimEnd removes a '\r'.
             var lines = str.Split('\n');
-            foreach (var line in lines)
+            foreach (var line in lines.Take(lines.Length - 1))
             {
                 OnChanged(line.TrimEnd());
             }
 
-            _prevLen = fileInfo.Length;
+            // Resumes where the read ended, which may be past the length checked above, less the
+            // unfinished line.
+            _prevLen = iStream.Position - sr.CurrentEncoding.GetByteCount(lines[lines.Length - 1]);
         }
         finally
         {

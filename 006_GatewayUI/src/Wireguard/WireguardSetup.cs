@@ -28,7 +28,7 @@ public static class WireguardSetup
             Arguments = "/i wireguard-amd64-0.5.3.msi DO_NOT_LAUNCH=1 /qn /norestart"
         };
 
-        var process = Process.Start(startInfo);
+        using var process = Process.Start(startInfo);
         if (process != null)
         {
             await process.WaitForExitAsync();
@@ -47,7 +47,7 @@ public static class WireguardSetup
             Arguments = "/x wireguard-amd64-0.5.3.msi /qn /norestart"
         };
 
-        var process = Process.Start(startInfo);
+        using var process = Process.Start(startInfo);
         if (process != null)
         {
             await process.WaitForExitAsync();

@@ -69,7 +69,7 @@ namespace GatewayUI.Controls.GatewaySetup
 
         public bool RegisterGateway()
         {
-            var setupForm = new GatewaySetupForm();
+            using var setupForm = new GatewaySetupForm();
 
             if (setupForm.ShowDialog(this) == DialogResult.OK)
             {

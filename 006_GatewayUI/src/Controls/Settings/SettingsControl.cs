@@ -133,11 +133,11 @@ public partial class SettingsControl : UserControl
         {
             if (InvokeRequired)
             {
-                Invoke(new Action(AfterWireguardInstalled));
+                Invoke(new Action(() => AfterWireguardInstalled(t)));
             }
             else
             {
-                AfterWireguardInstalled();
+                AfterWireguardInstalled(t);
             }
         });
     }
@@ -154,30 +154,52 @@ public partial class SettingsControl : UserControl
         {
             if (InvokeRequired)
             {
-                Invoke(new Action(AfterWireguardUninstalled));
+                Invoke(new Action(() => AfterWireguardUninstalled(t)));
             }
             else
             {
-                AfterWireguardUninstalled();
+                AfterWireguardUninstalled(t);
             }
         });
     }
 
-    private void AfterWireguardInstalled()
+    private void AfterWireguardInstalled(Task<bool> install)
     {
         Cursor = Cursors.Default;
 
-        MsgBox.ShowInfo("Wireguard was successfully installed", "Information");
+        if (install.IsFaulted)
+        {
+            MsgBox.ShowError(install.Exception!.GetBaseException());
+        }
+        else if (!install.Result)
+        {
+            MsgBox.ShowError("Wireguard could not be installed");
+        }
+        else
+        {
+            MsgBox.ShowInfo("Wireguard was successfully installed", "Information");
+        }
         
         // Sets the buttons from the detected install state, not from the assumed outcome.
         RefreshWireguardStatus();
     }
 
-    private void AfterWireguardUninstalled()
+    private void AfterWireguardUninstalled(Task<bool> uninstall)
     {
         Cursor = Cursors.Default;
 
-        MsgBox.ShowInfo("Wireguard was successfully uninstalled", "Information");
+        if (uninstall.IsFaulted)
+        {
+            MsgBox.ShowError(uninstall.Exception!.GetBaseException());
+        }
+        else if (!uninstall.Result)
+        {
+            MsgBox.ShowError("Wireguard could not be uninstalled");
+        }
+        else
+        {
+            MsgBox.ShowInfo("Wireguard was successfully uninstalled", "Information");
+        }
 
         RefreshWireguardStatus();
     }
