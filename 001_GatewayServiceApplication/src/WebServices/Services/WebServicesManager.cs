@@ -58,7 +58,7 @@ internal class WebServicesManager : IWebServicesManager
         }
         catch (Exception e)
         {
-            _logger.LogInformation("Error while synchronize web services. {Message}", e.Message);
+            _logger.LogError("Error while synchronize web services. {Message}", e.Message);
         }
     }
     
@@ -93,6 +93,7 @@ internal class WebServicesManager : IWebServicesManager
     {
         if (_webServices.ContainsKey(webService.Name))
         {
+            _webServices[webService.Name] = webService;
             await File.WriteAllTextAsync(GetFileName(webService), webService.Config);
             _logger.LogDebug("Web service '{Name}' updated", webService.Name);
         }
