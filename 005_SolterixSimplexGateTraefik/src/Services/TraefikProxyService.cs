@@ -103,7 +103,18 @@ public class TraefikProxyService
       _process.OutputDataReceived += StandardOutput;
       _process.ErrorDataReceived += StandardError;
 
-      _process.Start();
+      try
+      {
+         _process.Start();
+      }
+      catch
+      {
+         // A launch that fails leaves no process behind, so a later Start can try again.
+         _process.Dispose();
+         _process = null;
+         throw;
+      }
+
       _process.BeginOutputReadLine();
       _process.BeginErrorReadLine();
    }
