@@ -167,18 +167,7 @@ public partial class SettingsControl : UserControl
     {
         Cursor = Cursors.Default;
 
-        if (install.IsFaulted)
-        {
-            MsgBox.ShowError(install.Exception!.GetBaseException());
-        }
-        else if (!install.Result)
-        {
-            MsgBox.ShowError("Wireguard could not be installed");
-        }
-        else
-        {
-            MsgBox.ShowInfo("Wireguard was successfully installed", "Information");
-        }
+        ShowWireguardOutcome(install, "installed");
         
         // Sets the buttons from the detected install state, not from the assumed outcome.
         RefreshWireguardStatus();
@@ -188,20 +177,29 @@ public partial class SettingsControl : UserControl
     {
         Cursor = Cursors.Default;
 
-        if (uninstall.IsFaulted)
+        ShowWireguardOutcome(uninstall, "uninstalled");
+
+        RefreshWireguardStatus();
+    }
+
+    /// <summary>
+    /// A faulted task shows its exception, and a false result, such as a non-zero installer exit
+    /// code, an error.
+    /// </summary>
+    private static void ShowWireguardOutcome(Task<bool> setup, string done)
+    {
+        if (setup.IsFaulted)
         {
-            MsgBox.ShowError(uninstall.Exception!.GetBaseException());
+            MsgBox.ShowError(setup.Exception!.GetBaseException());
         }
-        else if (!uninstall.Result)
+        else if (!setup.Result)
         {
-            MsgBox.ShowError("Wireguard could not be uninstalled");
+            MsgBox.ShowError($"Wireguard could not be {done}");
         }
         else
         {
-            MsgBox.ShowInfo("Wireguard was successfully uninstalled", "Information");
+            MsgBox.ShowInfo($"Wireguard was successfully {done}", "Information");
         }
-
-        RefreshWireguardStatus();
     }
 
     private void RefreshWireguardStatus()
